@@ -14,7 +14,7 @@ namespace UnityEngine {
 	}
 
 	public struct Vector3 {
-		public float x, y, z;
+		public float x;
 	}
 
 	public class Transform {
