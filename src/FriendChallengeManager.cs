@@ -39,9 +39,9 @@ public class FriendChallengeManager : MonoBehaviour {
 		friendScores.Clear();
 		friendTextures.Clear();
 
-		friendNames = Game.FB_LEADERBOARD_NAMES;
-		friendScores = Game.FB_LEADERBOARD_SCORES;
-		friendTextures = Game.FB_LEADERBOARD_IMAGES;
+		friendNames = new Dictionary<string, string>(Game.FB_LEADERBOARD_NAMES);
+		friendScores = new Dictionary<string, int>(Game.FB_LEADERBOARD_SCORES);
+		friendTextures = new Dictionary<string, Texture2D>(Game.FB_LEADERBOARD_IMAGES);
 		
 		addTesting();
 		
@@ -140,9 +140,9 @@ public class FriendChallengeManager : MonoBehaviour {
 				friendChallenge.texture = fallBackTexture;
 			}
 			
-			// Shows the fallback or held texture first, then fetches a picture only when Game has
-			// none for this id.
-			if(Game.FB_LEADERBOARD_IMAGES.ContainsKey(friendUserId) == false) {
+			// Shows the fallback or held texture first, then fetches a picture only when none is
+			// held for this id.
+			if(friendTextures.ContainsKey(friendUserId) == false) {
 				setFriendTexture(friendChallenge);
 			}
 		}

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +64,8 @@ public class FriendChallengeTests {
 		GuitarGameplay.instance.Score = 5000;
 		Frames(16);
 		Assert.False(manager.friendHolder.activeSelf);
+		// The game's leaderboard keeps its beaten friends for later tracks.
+		Assert.Equal(new[] { "101", "102" }, Game.FB_LEADERBOARD_NAMES.Keys.Order());
 	}
 
 	[Theory]
@@ -78,8 +82,15 @@ public class FriendChallengeTests {
 	public void EditorAddsTenTestFriendsAheadOfTheTotal() {
 		FriendChallengeManager manager = Program.Load("--editor");
 		Frames(2);
-		Assert.Equal(Enumerable.Range(0, 10).Select(i => 12100 + 200 * i), Enumerable.Range(100, 10).Select(id => Game.FB_LEADERBOARD_SCORES[id.ToString()]));
+		Dictionary<string, int> scores = (Dictionary<string, int>)typeof(FriendChallengeManager).GetField("friendScores", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(manager);
+		Assert.Equal(Enumerable.Range(0, 10).Select(i => 12100 + 200 * i), Enumerable.Range(100, 10).Select(id => scores[id.ToString()]));
+		Assert.Empty(Game.FB_LEADERBOARD_SCORES);
 		Assert.Equal("testName_0", manager.name.text);
+		Assert.Same(manager.testTexture, manager.picture.mainTexture);
+		// Test friend 101 keeps its held texture, though the Graph has a picture for that id.
+		GuitarGameplay.instance.Score = 3100;
+		Frames(16);
+		Assert.Equal("testName_1", manager.name.text);
 		Assert.Same(manager.testTexture, manager.picture.mainTexture);
 	}
 
