@@ -193,7 +193,7 @@ public class FriendChallengeManager : MonoBehaviour {
 		});
 	}
 
-	private delegate void LoadPictureCallback(Texture2D Texture2D);
+	private delegate void LoadPictureCallback(Texture2D texture);
 
 	private IEnumerator LoadPictureEnumerator(string url, LoadPictureCallback callback) {
 		// Starts the load one frame after the API callback.
