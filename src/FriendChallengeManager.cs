@@ -108,11 +108,9 @@ public class FriendChallengeManager : MonoBehaviour {
 	}
 
 	void getNextFriend() {
-		string friendUserId = string.Empty;
-	
 		// Picks the unbeaten friend with the smallest user id string, not the lowest score. When
 		// every friend is beaten, Min on strings returns null, which the check below catches.
-		friendUserId = friendScores.Where(p => !beatenFriends.Any(p2 => p2.userId == p.Key)).Min( f => f.Key );
+		string friendUserId = friendScores.Where(p => !beatenFriends.Any(p2 => p2.userId == p.Key)).Min( f => f.Key );
 
 		Debug.Log("friendUserId : " + friendUserId);
 		
